@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.IO;
+using System.Data;
+
+namespace MyClassLibrary
+{
+    public class ReadCsvFile
+    {
+        /// <summary>
+        /// Read CVS File To DataTable
+        /// </summary>
+        /// <param name="FileName">all File Path</param>
+        /// <param name="HasColumnName">is Have column Name</param>
+        /// <returns></returns>
+        public static DataTable ReadCsvToDataTable(string FileName, bool HasColumnName)
+        {
+            DataTable dataT = new DataTable();
+            dataT = ReadCsvToDataTable(FileName, HasColumnName, ",", true);
+            return dataT;
+        }
+
+
+        /// <summary>
+        /// Reads the CSV to data table.
+        /// </summary>
+        /// <param name="FileName">Name of the file.</param>
+        /// <param name="HasColumnName">if set to <c>true</c> [has column name].</param>
+        /// <param name="strSeparate">切割方式</param>
+        /// <param name="IsSerialNumber">欄位是否自動加上序號避免重複.</param>
+        /// <returns></returns>
+        public static DataTable ReadCsvToDataTable(string FileName, bool HasColumnName, string strSeparate, bool IsSerialNumber)
+        {
+            #region 目標：
+            //指定一个指定路径的TXT文件,以','为区分符的TXT文件，
+            //第一行为表字段名，接下来为字段值，
+            //循环后最端返回一个DataTable。 注ADO.NET 
+            #endregion
+            ///使用List取出cvs資料的集合
+            List<string> csvList = ReadCsvToList(FileName);
+            if (csvList != null)
+            {
+
+                string[] tmpStr;
+                string[] strSplitItems = new string[1];
+                // A null separator becomes "", which does not split the line, so each row holds a
+                // single field.
+                strSplitItems[0] = strSeparate ?? "";//切割方式
+                DataTable dataT = new DataTable();//创建无体
+
+                int iStartRow = (HasColumnName ? 1 : 0);//判断跳不跳第1行
+
+                // The first line fixes the column count even when it is data, and an empty file
+                // makes csvList[0] throw.
+                tmpStr = csvList[0].Split(strSplitItems, StringSplitOptions.None);
+
+                #region 储存表头
+                for (int x = 0; x < tmpStr.Length; x++)
+                {
+                    if (IsSerialNumber == true)
+                    {
+                        // With numbering, header "Name" in column 2 becomes "Name2", which keeps
+                        // repeated header names from colliding; without headers, columns are named
+                        // C0, C1 and so on.
+                        dataT.Columns.Add((HasColumnName ? tmpStr[x] + x.ToString() : "C" + x.ToString()), typeof(string));
+                    }
+                    else
+                    {
+                        dataT.Columns.Add((HasColumnName ? tmpStr[x] : "C" + x.ToString()), typeof(string));
+                    }
+
+                }
+                #endregion
+
+                #region 填充数据
+                for (int i = iStartRow; i < csvList.Count; i++)
+                {
+                    tmpStr = csvList[i].Split(strSplitItems, StringSplitOptions.None);
+                    // A row with more fields than the first line throws; a row with fewer leaves
+                    // the remaining columns null.
+                    dataT.Rows.Add(tmpStr);
+                }
+                #endregion
+
+                return dataT;
+            }
+            else return null;
+        }
+
+
+
+        #region 讀取Csv檔至物件List
+        /// <summary>
+        /// 讀取Csv檔至物件List
+        /// </summary>
+        /// <param name="FileName"></param>
+        /// <returns></returns>
+        static List<string> ReadCsvToList(string FileName)
+        {
+            FileInfo fi = new FileInfo(FileName);
+            if ((fi.Exists))
+            {
+                List<string> csvList = new List<string>();
+                // Reads in the system's default ANSI code page, so UTF-8 files with non-ASCII text
+                // may come out garbled.
+                using (StreamReader sr = new StreamReader(FileName, Encoding.Default))
+                {
+                    while (sr.Peek() >= 0)//去檢查是否已經讀到底了
+                    {
+                        csvList.Add(sr.ReadLine());
+                    }
+                }
+                return csvList;
+            }
+            else return null;
+        }
+        #endregion
+    }//end class ReadCsvFile
+}
