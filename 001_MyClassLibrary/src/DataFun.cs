@@ -142,12 +142,10 @@ namespace MyClassLibrary
                         DefVal = ((TextBox)objCtrl).Text;
                         break;
                     case "CheckBox":
-                        // CheckBox and RadioButton always give "0" here, whatever their checked
-                        // state; the overload that takes IsToolTip reads the real state.
-                        DefVal = "0";
+                        DefVal = ((CheckBox)objCtrl).Checked ? "1" : "0";
                         break;
                     case "RadioButton":
-                        DefVal = "0";
+                        DefVal = ((RadioButton)objCtrl).Checked ? "1" : "0";
                         break;
                     default:
                         break;
@@ -451,8 +449,7 @@ namespace MyClassLibrary
 
 
         /// <summary>
-        /// Same as the ID overload but takes the control itself; Label is not in this list, so a
-        /// Label is left unchanged.
+        /// Same as the ID overload but takes the control itself.
         /// </summary>
         public static void SetObjCtrlEnabled(Object ctrl, Boolean DefVal)
         {
@@ -464,7 +461,9 @@ namespace MyClassLibrary
                     case "DropDownList":
                         ((DropDownList)ctrl).Enabled = DefVal;
                         break;
-
+                    case "Label":
+                        ((Label)ctrl).Enabled = DefVal;
+                        break;
                     case "TextBox":
                         ((TextBox)ctrl).Enabled = DefVal;
                         break;

@@ -62,9 +62,7 @@ namespace MyClassLibrary
         public static string TransformDateToTWDate(DateTime DTime, bool SplitFlag)
         {
             string TWDate = "";
-            // The year is not padded, so years before 2011 give two digits, such as 97, and later
-            // ones give three.
-            TWDate = (DTime.Year -1911) + "/" + DTime.Month.ToString("00") + "/" + DTime.Day.ToString("00");
+            TWDate = (DTime.Year -1911).ToString("000") + "/" + DTime.Month.ToString("00") + "/" + DTime.Day.ToString("00");
             if (SplitFlag)
             {
                 TWDate = TWDate.Replace("/", "");
@@ -92,7 +90,7 @@ namespace MyClassLibrary
         }
 
         /// <summary>
-        /// Normalises a Taiwanese date string, for example "97/1/5" gives "97/01/05".
+        /// Normalises a Taiwanese date string, for example "97/1/5" gives "097/01/05".
         /// </summary>
         public static string formatTWDate(string TWDate, bool SplitFlag)
         {

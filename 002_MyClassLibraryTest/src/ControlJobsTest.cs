@@ -50,6 +50,7 @@ namespace MyClassLibrary.Test
             Assert.AreEqual("1", DataFun.CTypeObject(check, false));
             Assert.AreEqual("hello", DataFun.CTypeObject(page, "txt"));
             Assert.AreEqual("tip", DataFun.CTypeObject(page, "txt", true));
+            Assert.AreEqual("1", DataFun.CTypeObject(page, "chk"));
             Assert.AreEqual("1", DataFun.CTypeObject(page, "chk", false));
             Assert.AreEqual("", DataFun.CTypeObject(page, "missing"));
 
@@ -83,14 +84,14 @@ namespace MyClassLibrary.Test
         public void DataFunEnablesControls()
         {
             TextBox text = new TextBox { ID = "txt" };
-            Button button = new Button();
+            Label label = new Label();
             Page page = new Page();
             page.Controls.Add(text);
 
             DataFun.SetObjCtrlEnabled(page, "txt", false);
-            DataFun.SetObjCtrlEnabled(button, false);
+            DataFun.SetObjCtrlEnabled(label, false);
             Assert.IsFalse(text.Enabled);
-            Assert.IsFalse(button.Enabled);
+            Assert.IsFalse(label.Enabled);
 
             Panel panel = new Panel();
             TextBox inner = new TextBox();

@@ -29,6 +29,8 @@ namespace MyClassLibrary.Test
             Assert.AreEqual("1130305", DateFun.TransformDateToTWDate(new DateTime(2024, 3, 5), true));
             Assert.AreEqual(new DateTime(2024, 3, 5), DateFun.formatTWDateToDate("113/3/5"));
             Assert.AreEqual("113/03/05", DateFun.formatTWDate("113/3/5", false));
+            Assert.AreEqual("097/11/01", DateFun.TransformDateToTWDate(new DateTime(2008, 11, 1), false));
+            Assert.AreEqual("0971101", DateFun.formatTWDate("97/11/1", true));
         }
 
         [TestMethod]
