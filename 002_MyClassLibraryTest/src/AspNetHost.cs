@@ -3,12 +3,14 @@ using System.IO;
 using System.Web;
 using System.Web.Hosting;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using SqlServerStandIn;
 
 namespace MyClassLibrary.Test
 {
     /// <summary>
     /// Runs test code on a request inside a real ASP.NET application domain, made once from a temp
-    /// folder that holds a Web.config and bin/ with the test output's DLLs.
+    /// folder that holds a Web.config and bin/ with the test output's files. Its connection string
+    /// points at the SQL Server stand-in, started here with the sysMenuBase schema.
     /// </summary>
     [TestClass]
     public class AspNetHost : MarshalByRefObject
@@ -26,6 +28,7 @@ namespace MyClassLibrary.Test
 ";
 
         private static string siteDir;
+        private static TdsServer server;
         private static AspNetHost host;
 
         /// <summary>
@@ -37,14 +40,17 @@ namespace MyClassLibrary.Test
         {
             if (host == null)
             {
+                server = new TdsServer(0);
+                server.RunFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sysMenuBase.sql"));
+                server.Start();
                 siteDir = Path.Combine(Path.GetTempPath(), "MyClassLibraryTest-" + Guid.NewGuid());
                 string binDir = Path.Combine(siteDir, "bin");
                 Directory.CreateDirectory(binDir);
-                foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+                foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
                 {
-                    File.Copy(dll, Path.Combine(binDir, Path.GetFileName(dll)));
+                    File.Copy(file, Path.Combine(binDir, Path.GetFileName(file)));
                 }
-                File.WriteAllText(Path.Combine(siteDir, "Web.config"), string.Format(WebConfig, 1433));
+                File.WriteAllText(Path.Combine(siteDir, "Web.config"), string.Format(WebConfig, server.Port));
                 host = (AspNetHost)ApplicationHost.CreateApplicationHost(typeof(AspNetHost), "/", siteDir);
             }
             return host.Execute(job, query);
@@ -53,6 +59,11 @@ namespace MyClassLibrary.Test
         public static string SiteDir
         {
             get { return siteDir; }
+        }
+
+        public static int DbPort
+        {
+            get { return server.Port; }
         }
 
         public string Execute(Func<string> job, string query)

@@ -94,7 +94,8 @@ namespace MyClassLibrary.Test
         {
             string result = AspNetHost.Run(() => SQLDB.GetDBConnStr() + "|" + SQLDB.GetDBConnStr("SqlDbConnStr") + "|"
                 + SQLDB.GetDBConnStr("SettingsConnStr") + "|" + SQLDB.GetDBConnStr_appSettings("SettingsConnStr"));
-            Assert.AreEqual("Data Source=127.0.0.1,1433|Data Source=127.0.0.1,1433|Data Source=settings|Data Source=settings", result);
+            string site = "Data Source=127.0.0.1," + AspNetHost.DbPort;
+            Assert.AreEqual(site + "|" + site + "|Data Source=settings|Data Source=settings", result);
         }
     }
 }
