@@ -286,40 +286,39 @@ namespace SqlServerStandIn
         /// </summary>
         private byte[] Execute(string sql, Dictionary<string, object> parameters, bool rpc)
         {
-            MemoryStream data = new MemoryStream();
-            BinaryWriter w = new BinaryWriter(data, Encoding.Unicode);
-            lock (db)
+            return Tokens(w =>
             {
-                try
+                lock (db)
                 {
-                    long changesBefore = TotalChanges();
-                    using (SqliteCommand cmd = new SqliteCommand(sql, db))
+                    try
                     {
-                        foreach (KeyValuePair<string, object> p in parameters)
+                        long changesBefore = TotalChanges();
+                        using (SqliteCommand cmd = new SqliteCommand(sql, db))
                         {
-                            cmd.Parameters.AddWithValue(p.Key, p.Value);
-                        }
-                        using (SqliteDataReader reader = cmd.ExecuteReader())
-                        {
-                            do
+                            foreach (KeyValuePair<string, object> p in parameters)
                             {
-                                if (reader.FieldCount > 0)
+                                cmd.Parameters.AddWithValue(p.Key, p.Value);
+                            }
+                            using (SqliteDataReader reader = cmd.ExecuteReader())
+                            {
+                                do
                                 {
-                                    WriteResultSet(w, reader, rpc);
-                                }
-                            } while (reader.NextResult());
+                                    if (reader.FieldCount > 0)
+                                    {
+                                        WriteResultSet(w, reader, rpc);
+                                    }
+                                } while (reader.NextResult());
+                            }
                         }
+                        bool counted = ChangesRows.IsMatch(sql);
+                        EndResponse(w, rpc, (ushort)(counted ? 0x0010 : 0), counted ? TotalChanges() - changesBefore : 0);
                     }
-                    bool counted = ChangesRows.IsMatch(sql);
-                    EndResponse(w, rpc, (ushort)(counted ? 0x0010 : 0), counted ? TotalChanges() - changesBefore : 0);
+                    catch (SqliteException e)
+                    {
+                        w.Write(Error(e, rpc));
+                    }
                 }
-                catch (SqliteException e)
-                {
-                    w.Write(Error(e, rpc));
-                }
-            }
-            w.Flush();
-            return data.ToArray();
+            });
         }
 
         private long TotalChanges()
