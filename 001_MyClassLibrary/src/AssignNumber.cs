@@ -29,7 +29,7 @@ namespace MyClassLibrary
             }
             string NextNum = "";
             NextNum = DefYear.ToString("0000") + DefMon.ToString("00")
-                + (SerialNumFormat + nextNum.ToString()).Substring((SerialNumFormat + nextNum.ToString()).Length - SerialNumFormat.Length);
+                + (SerialNumFormat + nextNum.ToString()).Substring(Math.Min(SerialNumFormat.Length, nextNum.ToString().Length));
             return NextNum;
         }
         #endregion
@@ -70,11 +70,11 @@ namespace MyClassLibrary
         /// </summary>
         private static String[] SplitStrNum(String Num)
         {
-            // Keeps only digits and underscores, joined from all positions in the string.
-            String vNum = Regex.Replace(Num, @"[^0-9_]*", "");
-            // Removes the joined digit run from Num as a whole substring. When the digits were not
-            // contiguous, nothing is removed and the template keeps them.
-            String vTemplate = vNum.Length == 0 ? Num : Num.Replace(vNum, "");
+            // The last run of digits is the serial; the template is Num without it, so digits and
+            // other characters before it, such as a year or an underscore, stay in the template.
+            Match vMatch = Regex.Match(Num, @"[0-9]+", RegexOptions.RightToLeft);
+            String vNum = vMatch.Value;
+            String vTemplate = Num.Remove(vMatch.Index, vMatch.Length);
             String[] strArr = { vTemplate, vNum };
             return strArr;
         }

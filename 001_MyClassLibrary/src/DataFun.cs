@@ -543,9 +543,8 @@ namespace MyClassLibrary
                     case "HtmlInputText":
                         if (IsToolTip)
                         {
-                            // Throws when the input has no title attribute, because the indexer
-                            // then returns null.
-                            DefVal = ((HtmlInputText)objCtrl).Attributes["title"].ToString();
+                            // An input with no title attribute gives "".
+                            DefVal = ((HtmlInputText)objCtrl).Attributes["title"] ?? "";
                         }
                         else
                         {

@@ -34,8 +34,8 @@ namespace MyClassLibrary
         /// <returns>民國年月</returns>
         public static String TransformYearMonToTW(string wYearMon)
         {
-            // Expects "yyyyMM..." with the month after the fourth character; for example "200811"
-            // gives "97/11".
+            // Expects "yyyyMM..." with the month in the two characters after the fourth; for example
+            // "200811" and "20081105" give "97/11".
             if (wYearMon.Length>4)
             {
                 int year = 0;
@@ -44,7 +44,7 @@ namespace MyClassLibrary
                 int mon = 9;
                 // The 9 is overwritten by TryParse, which sets 0 on failure, so a bad month gives
                 // "00".
-                int.TryParse(wYearMon.Substring(4), out mon);
+                int.TryParse(wYearMon.Substring(4, Math.Min(2, wYearMon.Length - 4)), out mon);
                 return year+ "/" + mon.ToString("00");
             }
             else

@@ -18,7 +18,7 @@ namespace MyClassLibrary
             {
                 char[] sepTmpArray = { sepChildChars };
                 string[] itemTmpArray = null;
-                itemTmpArray = sLoop.Split(sepTmpArray);
+                itemTmpArray = sLoop.Split(sepTmpArray, 2);
                 // Same splitting rule as SplitString.SplitMenuMode, but it returns a generic
                 // Dictionary.
                 if (itemTmpArray.Length == 2)

@@ -51,9 +51,10 @@ namespace MyClassLibrary
 
                 int iStartRow = (HasColumnName ? 1 : 0);//判断跳不跳第1行
 
-                // The first line fixes the column count even when it is data, and an empty file
-                // makes csvList[0] throw.
-                tmpStr = csvList[0].Split(strSplitItems, StringSplitOptions.None);
+                // An empty file gives a table with no columns. The first line sets the columns
+                // even when it is data.
+                if (csvList.Count == 0) return dataT;
+                tmpStr = SplitCsvLine(csvList[0], strSplitItems[0]);
 
                 #region 储存表头
                 for (int x = 0; x < tmpStr.Length; x++)
@@ -76,9 +77,10 @@ namespace MyClassLibrary
                 #region 填充数据
                 for (int i = iStartRow; i < csvList.Count; i++)
                 {
-                    tmpStr = csvList[i].Split(strSplitItems, StringSplitOptions.None);
-                    // A row with more fields than the first line throws; a row with fewer leaves
-                    // the remaining columns null.
+                    tmpStr = SplitCsvLine(csvList[i], strSplitItems[0]);
+                    // A row with more fields than the first line adds columns named by position; a
+                    // row with fewer leaves the remaining columns null.
+                    while (dataT.Columns.Count < tmpStr.Length) dataT.Columns.Add("C" + dataT.Columns.Count.ToString(), typeof(string));
                     dataT.Rows.Add(tmpStr);
                 }
                 #endregion
@@ -88,6 +90,39 @@ namespace MyClassLibrary
             else return null;
         }
 
+
+        /// <summary>
+        /// Splits a line at each separator outside double quotes. A field that starts with a double
+        /// quote runs to its closing quote, which is dropped, and "" inside it stands for one quote.
+        /// </summary>
+        static string[] SplitCsvLine(string line, string separator)
+        {
+            List<string> fields = new List<string>();
+            StringBuilder field = new StringBuilder();
+            bool inQuotes = false;
+            bool atFieldStart = true;
+            for (int i = 0; i < line.Length; i++)
+            {
+                if (inQuotes && line[i] == '"')
+                {
+                    inQuotes = i + 1 < line.Length && line[i + 1] == '"';
+                    if (inQuotes) field.Append(line[++i]);
+                }
+                else if (atFieldStart && line[i] == '"') inQuotes = true;
+                else if (!inQuotes && separator.Length > 0 && string.CompareOrdinal(line, i, separator, 0, separator.Length) == 0)
+                {
+                    fields.Add(field.ToString());
+                    field.Clear();
+                    i += separator.Length - 1;
+                    atFieldStart = true;
+                    continue;
+                }
+                else field.Append(line[i]);
+                atFieldStart = false;
+            }
+            fields.Add(field.ToString());
+            return fields.ToArray();
+        }
 
 
         #region 讀取Csv檔至物件List

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data.SqlClient;
 using System.Data;
 using System.Data.OleDb;
@@ -73,9 +74,16 @@ namespace MyClassLibrary
 
         public static string GetDBConnStr()
         {
-            // Uses the first connection string entry, which may be one inherited from
-            // machine.config rather than one from the site's own config.
+            // Uses the first connection string entry of the site's own config, passing over those
+            // inherited from machine.config; with none of its own, the first entry.
             string _config = WebConfigurationManager.ConnectionStrings[0].ConnectionString;
+            foreach (ConnectionStringSettings _setting in WebConfigurationManager.ConnectionStrings)
+            {
+                if (_setting.ElementInformation.IsPresent)
+                {
+                    return _setting.ConnectionString;
+                }
+            }
             return _config;
         }
 

@@ -29,8 +29,8 @@ namespace MyClassLibrary
         /// <returns></returns>
         public static ListDictionary SplitMenuMode(string mnuMode, char sepParentChars, char sepChildChars, bool wordTransform)
         {
-            // Entries that do not split into exactly two parts, such as "a" or "a=b=c", are
-            // skipped.
+            // An entry splits at its first child separator, so "a=b=c" gives "a" = "b=c"; entries
+            // without one, such as "a", are skipped.
             char[] c = { sepParentChars };
             string[] strArray = mnuMode.Split(c);
             ListDictionary dicMnuParm = new ListDictionary();
@@ -38,7 +38,7 @@ namespace MyClassLibrary
             {
                 char[] sepTmpArray = { sepChildChars };
                 string[] itemTmpArray = null;
-                itemTmpArray = sLoop.Split(sepTmpArray);
+                itemTmpArray = sLoop.Split(sepTmpArray, 2);
                 if (itemTmpArray.Length == 2)
                 {
                     // Keys are lower-cased when wordTransform is set; values keep their case.

@@ -13,9 +13,9 @@ namespace MyClassLibrary
     public class WebMsgBox
     {
         // Each page that uses this class will have a
-        // queue stored in the hash table member.
+        // queue stored in the hash table member, which concurrent requests share.
         private static Hashtable m_executingPages
-                      = new Hashtable();
+                      = Hashtable.Synchronized(new Hashtable());
 
 
         /// <summary>
@@ -71,11 +71,10 @@ namespace MyClassLibrary
                 while (iMessageCount-- > 0)
                 {
                     string sMessage = (string)messageQ.Dequeue();
-                    // A raw newline would end the JavaScript string literal, so it becomes the two
-                    // characters backslash and n.
-                    sMessage = sMessage.Replace("\n", "\\n");
-                    // Double quotes are turned into single quotes so they cannot close the
-                    // double-quoted alert argument.
+                    // Newlines, backslashes and quotes would end or break the JavaScript string
+                    // literal, so they are escaped.
+                    sMessage = HttpUtility.JavaScriptStringEncode(sMessage);
+                    // Double quotes, escaped above, are turned into single quotes.
                     sMessage = sMessage.Replace("\"", "'");
                     sMessageBuilder.Append("alert( \"" + sMessage + "\" );");
                 }
@@ -94,9 +93,8 @@ namespace MyClassLibrary
         ///訊息中如果有換行碼,就要經過此函式
         public static void jQueryMsgBox(string sMessage, System.Web.UI.Page p)
         {
-            // Only CRLF pairs are escaped; a lone newline or a double quote in the message is
-            // passed through unchanged.
-            string sMB = sMessage.Replace("\r\n", @"\r\n");//防止有換行字元造成轉譯錯誤
+            // Newlines, backslashes and quotes are escaped for the JavaScript string literal.
+            string sMB = HttpUtility.JavaScriptStringEncode(sMessage);//防止有換行字元造成轉譯錯誤
             sMB = "$(function(){alert(\"" + sMB + "\"); });";
             // The fixed key "block" means only the first registration per page type is kept, so
             // later calls on the same page add no second alert.

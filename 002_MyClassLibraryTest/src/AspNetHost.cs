@@ -18,7 +18,6 @@ namespace MyClassLibrary.Test
         private const string WebConfig = @"<?xml version=""1.0""?>
 <configuration>
   <connectionStrings>
-    <clear />
     <add name=""SqlDbConnStr"" connectionString=""Data Source=127.0.0.1,{0}"" />
   </connectionStrings>
   <appSettings>

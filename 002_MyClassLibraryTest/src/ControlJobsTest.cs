@@ -58,6 +58,7 @@ namespace MyClassLibrary.Test
             input.Attributes["title"] = "t";
             Assert.AreEqual("v", DataFun.CTypeHtmlObject(input, false));
             Assert.AreEqual("t", DataFun.CTypeHtmlObject(input, true));
+            Assert.AreEqual("", DataFun.CTypeHtmlObject(new HtmlInputText(), true));
         }
 
         [TestMethod]

@@ -54,7 +54,8 @@ namespace MyClassLibrary.Test
             {
                 WebMsgBox.MsgBox("first\nline");
                 WebMsgBox.MsgBox("say \"hi\"");
-                WebMsgBox.jQueryMsgBox("ready", this);
+                WebMsgBox.MsgBox("C:\\temp\r\n");
+                WebMsgBox.jQueryMsgBox("say \"hi\"\nC:\\temp", this);
                 base.OnLoad(e);
             }
         }
@@ -69,8 +70,8 @@ namespace MyClassLibrary.Test
                 ((IHttpHandler)page).ProcessRequest(HttpContext.Current);
                 return "";
             });
-            StringAssert.Contains(html, "<script language='javascript'>alert( \"first\\nline\" );alert( \"say 'hi'\" );</script>");
-            StringAssert.Contains(html, "$(function(){alert(\"ready\"); });");
+            StringAssert.Contains(html, "<script language='javascript'>alert( \"first\\nline\" );alert( \"say \\'hi\\'\" );alert( \"C:\\\\temp\\r\\n\" );</script>");
+            StringAssert.Contains(html, "$(function(){alert(\"say \\\"hi\\\"\\nC:\\\\temp\"); });");
         }
 
         [TestMethod]

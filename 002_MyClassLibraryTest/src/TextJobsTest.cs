@@ -18,6 +18,8 @@ namespace MyClassLibrary.Test
             Assert.AreEqual("A-10", AssignNumber.getNextNum("A-09"));
             Assert.AreEqual("010", AssignNumber.getNextNum("009"));
             Assert.AreEqual("AB0100", AssignNumber.getNexNumHasLeading("AB0099"));
+            Assert.AreEqual("A2024B002", AssignNumber.getNexNumHasLeading("A2024B001"));
+            Assert.AreEqual("AB_002", AssignNumber.getNexNumHasLeading("AB_001"));
         }
 
         [TestMethod]
@@ -44,7 +46,7 @@ namespace MyClassLibrary.Test
         public void SplitMenuModeSkipsEntriesThatDoNotSplitInTwo()
         {
             ListDictionary lowered = SplitString.SplitMenuMode("txtPrgId=acp2010&mnuId=9&bad&a=b=c", true);
-            Assert.AreEqual(2, lowered.Count);
+            Assert.AreEqual(3, lowered.Count);
             Assert.AreEqual("acp2010", lowered["txtprgid"]);
             Assert.AreEqual("9", SplitString.SplitMenuMode("mnuId=9", false)["mnuId"]);
 
@@ -71,6 +73,10 @@ namespace MyClassLibrary.Test
                 DataTable noHeader = ReadCsvFile.ReadCsvToDataTable(file, false);
                 Assert.AreEqual(2, noHeader.Rows.Count);
                 Assert.AreEqual("Name", noHeader.Rows[0]["C0"]);
+
+                File.WriteAllText(file, "Name,Age\n\"Lee, \"\"Bo\"\"\",41,x\n");
+                DataTable quoted = ReadCsvFile.ReadCsvToDataTable(file, true);
+                Assert.AreEqual("Lee, \"Bo\"|41|x", string.Join("|", quoted.Rows[0].ItemArray));
             }
             finally
             {
