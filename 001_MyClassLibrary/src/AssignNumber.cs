@@ -27,10 +27,8 @@ namespace MyClassLibrary
                 // Convert throws.
                 nextNum = Convert.ToInt32(CurrentNum.Substring(YearFormat.Length + MonthFormat.Length)) + 1;
             }
-            string NextNum = "";
-            NextNum = DefYear.ToString("0000") + DefMon.ToString("00")
+            return DefYear.ToString("0000") + DefMon.ToString("00")
                 + (SerialNumFormat + nextNum.ToString()).Substring(Math.Min(SerialNumFormat.Length, nextNum.ToString().Length));
-            return NextNum;
         }
         #endregion
 
@@ -39,8 +37,7 @@ namespace MyClassLibrary
         {
             String nextNum = "";
             Int32 LeadingLength = 0;
-            String currentNum = Num;
-            var arr = currentNum.Split('-');
+            var arr = Num.Split('-');
             Int32 number = 0;
             if (arr.Length > 1)
             {

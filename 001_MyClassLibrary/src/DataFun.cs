@@ -112,8 +112,8 @@ namespace MyClassLibrary
         public static string CTypeObject(Object objParent, string objCtrlID)
         {
             string DefVal = "";
-            Page _objParent = new Page();
-            Object objCtrl = new Object();
+            Page _objParent;
+            Object objCtrl;
             if (objParent == null)
             {
                 // Throws an InvalidCastException when the current handler is not a Page.
@@ -159,8 +159,8 @@ namespace MyClassLibrary
         public static string CTypeObject(Object objParent, string objCtrlID, Boolean IsToolTip)
         {
             string DefVal = "";
-            System.Web.UI.Page _objParent = new System.Web.UI.Page();
-            Object objCtrl = new Object();
+            System.Web.UI.Page _objParent;
+            Object objCtrl;
             if (objParent == null)
             {
                 _objParent = (System.Web.UI.Page)HttpContext.Current.Handler;
@@ -330,8 +330,8 @@ namespace MyClassLibrary
         /// </summary>
         public static void SetObjCtrlVal(Object objParent, string objCtrlID, string DefVal, string ToolTipVal)
         {
-            System.Web.UI.Page _objParent = new System.Web.UI.Page();
-            Object objCtrl = new Object();
+            System.Web.UI.Page _objParent;
+            Object objCtrl;
             if (objParent == null)
             {
                 _objParent = (System.Web.UI.Page)HttpContext.Current.Handler;
@@ -401,8 +401,8 @@ namespace MyClassLibrary
         /// </summary>
         public static void SetObjCtrlEnabled(Object objParent, string objCtrlID, Boolean DefVal)
         {
-            System.Web.UI.Page _objParent = new System.Web.UI.Page();
-            Object objCtrl = new Object();
+            System.Web.UI.Page _objParent;
+            Object objCtrl;
             if (objParent == null)
             {
                 _objParent = (System.Web.UI.Page)HttpContext.Current.Handler;

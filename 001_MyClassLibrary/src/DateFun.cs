@@ -61,8 +61,7 @@ namespace MyClassLibrary
         /// <returns>string 坦国年字串，格式：097/11/01</returns>
         public static string TransformDateToTWDate(DateTime DTime, bool SplitFlag)
         {
-            string TWDate = "";
-            TWDate = (DTime.Year -1911).ToString("000") + "/" + DTime.Month.ToString("00") + "/" + DTime.Day.ToString("00");
+            string TWDate = (DTime.Year -1911).ToString("000") + "/" + DTime.Month.ToString("00") + "/" + DTime.Day.ToString("00");
             if (SplitFlag)
             {
                 TWDate = TWDate.Replace("/", "");

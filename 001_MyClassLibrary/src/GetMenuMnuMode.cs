@@ -17,8 +17,7 @@ namespace MyClassLibrary
             foreach (string sLoop in strArray)
             {
                 char[] sepTmpArray = { sepChildChars };
-                string[] itemTmpArray = null;
-                itemTmpArray = sLoop.Split(sepTmpArray, 2);
+                string[] itemTmpArray = sLoop.Split(sepTmpArray, 2);
                 // Same splitting rule as SplitString.SplitMenuMode, but it returns a generic
                 // Dictionary.
                 if (itemTmpArray.Length == 2)
@@ -50,9 +49,7 @@ namespace MyClassLibrary
         /// <returns>Dictionary.key.Value</returns>
         public static Dictionary<string, string> SplitMenuMode(string mnuMode, bool wordTransform)
         {
-            Dictionary<string, string> dicMnuParm = new Dictionary<string, string>();
-            dicMnuParm = SplitMenuMode(mnuMode, '&', '=', wordTransform);
-            return dicMnuParm;
+            return SplitMenuMode(mnuMode, '&', '=', wordTransform);
         }
 
 
@@ -74,12 +71,10 @@ namespace MyClassLibrary
         public static String GetMenuModeKeyVal(string mnuModeKeyName)
         {
             String rtnVal = "";
-            string _mnuMode ="";
-            _mnuMode = GetMnuMode();
-            Dictionary<string, string> dicMnuParm = new Dictionary<string, string>();
+            string _mnuMode = GetMnuMode();
             // Keys are always lower-cased here, which is why the lookup below lower-cases the
             // name.
-            dicMnuParm = SplitMenuMode(_mnuMode, '&', '=', true);
+            Dictionary<string, string> dicMnuParm = SplitMenuMode(_mnuMode, '&', '=', true);
             if (dicMnuParm.Count>0)
             {
                 if (dicMnuParm.ContainsKey(mnuModeKeyName.ToLower()))

@@ -16,9 +16,7 @@ namespace MyClassLibrary
         /// <returns></returns>
         public static DataTable ReadCsvToDataTable(string FileName, bool HasColumnName)
         {
-            DataTable dataT = new DataTable();
-            dataT = ReadCsvToDataTable(FileName, HasColumnName, ",", true);
-            return dataT;
+            return ReadCsvToDataTable(FileName, HasColumnName, ",", true);
         }
 
 

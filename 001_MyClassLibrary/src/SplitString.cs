@@ -14,9 +14,7 @@ namespace MyClassLibrary
         /// <returns></returns>
         public static ListDictionary SplitMenuMode(string mnuMode, bool wordTransform)
         {
-            ListDictionary dicMnuParm = new ListDictionary();
-            dicMnuParm = SplitMenuMode(mnuMode, '&', '=', wordTransform);
-            return dicMnuParm;
+            return SplitMenuMode(mnuMode, '&', '=', wordTransform);
         }
 
         /// <summary>
@@ -37,8 +35,7 @@ namespace MyClassLibrary
             foreach (string sLoop in strArray)
             {
                 char[] sepTmpArray = { sepChildChars };
-                string[] itemTmpArray = null;
-                itemTmpArray = sLoop.Split(sepTmpArray, 2);
+                string[] itemTmpArray = sLoop.Split(sepTmpArray, 2);
                 if (itemTmpArray.Length == 2)
                 {
                     // Keys are lower-cased when wordTransform is set; values keep their case.
