@@ -58,7 +58,7 @@ namespace MyClassLibrary
         /// 将VB.NET的DateTime物件转成民国年日期，格式 097/11/01
         /// </summary>
         /// <param name="DTime">DateTime物件</param>
-        /// <returns>string 坦国年字串，格式：097/11/01</returns>
+        /// <returns>string 民国年字串，格式：097/11/01</returns>
         public static string TransformDateToTWDate(DateTime DTime, bool SplitFlag)
         {
             string TWDate = (DTime.Year -1911).ToString("000") + "/" + DTime.Month.ToString("00") + "/" + DTime.Day.ToString("00");

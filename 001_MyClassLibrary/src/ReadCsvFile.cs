@@ -9,7 +9,7 @@ namespace MyClassLibrary
     public class ReadCsvFile
     {
         /// <summary>
-        /// Read CVS File To DataTable
+        /// Read CSV File To DataTable
         /// </summary>
         /// <param name="FileName">all File Path</param>
         /// <param name="HasColumnName">is Have column Name</param>
@@ -35,7 +35,7 @@ namespace MyClassLibrary
             //第一行为表字段名，接下来为字段值，
             //循环后最端返回一个DataTable。 注ADO.NET 
             #endregion
-            ///使用List取出cvs資料的集合
+            ///使用List取出csv資料的集合
             List<string> csvList = ReadCsvToList(FileName);
             if (csvList != null)
             {

@@ -87,14 +87,14 @@ namespace MyClassLibrary
             return _config;
         }
 
-        public static string GetDBConnStr(string connStr)
+        public static string GetDBConnStr(string ConnStrName)
         {
             string _config = "";
             try
             {
                 // A missing name makes the indexer return null, so the property access throws and
                 // is swallowed; the code then falls through to appSettings.
-                _config = WebConfigurationManager.ConnectionStrings[connStr].ConnectionString;
+                _config = WebConfigurationManager.ConnectionStrings[ConnStrName].ConnectionString;
             }
             catch
             {
@@ -103,7 +103,7 @@ namespace MyClassLibrary
 
             if (string.IsNullOrEmpty(_config))
             {
-                _config = GetDBConnStr_appSettings(connStr);
+                _config = GetDBConnStr_appSettings(ConnStrName);
             }
 
             return _config;
