@@ -76,7 +76,6 @@ namespace MyClassLibrary
         {
             // Uses the first connection string entry of the site's own config, passing over those
             // inherited from machine.config; with none of its own, the first entry.
-            string _config = WebConfigurationManager.ConnectionStrings[0].ConnectionString;
             foreach (ConnectionStringSettings _setting in WebConfigurationManager.ConnectionStrings)
             {
                 if (_setting.ElementInformation.IsPresent)
@@ -84,6 +83,7 @@ namespace MyClassLibrary
                     return _setting.ConnectionString;
                 }
             }
+            string _config = WebConfigurationManager.ConnectionStrings[0].ConnectionString;
             return _config;
         }
 
