@@ -41,10 +41,9 @@ namespace MyClassLibrary
             {
 
                 string[] tmpStr;
-                string[] strSplitItems = new string[1];
                 // A null separator becomes "", which does not split the line, so each row holds a
                 // single field.
-                strSplitItems[0] = strSeparate ?? "";//切割方式
+                string strSplit = strSeparate ?? "";//切割方式
                 DataTable dataT = new DataTable();//创建无体
 
                 int iStartRow = (HasColumnName ? 1 : 0);//判断跳不跳第1行
@@ -52,7 +51,7 @@ namespace MyClassLibrary
                 // An empty file gives a table with no columns. The first line sets the columns
                 // even when it is data.
                 if (csvList.Count == 0) return dataT;
-                tmpStr = SplitCsvLine(csvList[0], strSplitItems[0]);
+                tmpStr = SplitCsvLine(csvList[0], strSplit);
 
                 #region 储存表头
                 for (int x = 0; x < tmpStr.Length; x++)
@@ -75,7 +74,7 @@ namespace MyClassLibrary
                 #region 填充数据
                 for (int i = iStartRow; i < csvList.Count; i++)
                 {
-                    tmpStr = SplitCsvLine(csvList[i], strSplitItems[0]);
+                    tmpStr = SplitCsvLine(csvList[i], strSplit);
                     // A row with more fields than the first line adds columns named by position; a
                     // row with fewer leaves the remaining columns null.
                     while (dataT.Columns.Count < tmpStr.Length) dataT.Columns.Add("C" + dataT.Columns.Count.ToString(), typeof(string));
